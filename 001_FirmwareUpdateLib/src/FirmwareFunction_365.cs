@@ -1,5 +1,5 @@
 using System;
-using Tordafen.ConnectorTool;
+using ConnectorTool;
 
 namespace FirmwareUpdateLib
 {

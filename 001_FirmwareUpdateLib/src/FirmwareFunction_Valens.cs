@@ -1,5 +1,5 @@
 using System;
-using ConnectorTool.Comm;
+using ConnectorTool;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
