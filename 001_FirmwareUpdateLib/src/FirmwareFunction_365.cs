@@ -143,18 +143,13 @@ namespace FirmwareUpdateLib
         public void Excute_365_DB()
         {
             int ret, Retry;
-            long len = p.m_Len;
+            long len;
             int i, sector, start;
             byte SUM_Out;
             String Line;
             byte[] InBuffer = new byte[5];
             byte[] OutBuffer = new byte[128];
             byte[] INIT = new byte[30];
-            // The firmware is copied before any hex conversion, so Firm keeps the raw file even
-            // when hexTobin rewrites m_pBuf. The 128 spare bytes let the last partial block read
-            // zeros.
-            byte[] Firm = new byte[len + 128];
-            System.Array.Copy(p.m_pBuf, Firm, len);
 
             if (p.m_pBuf[0] == 58)
             {
@@ -166,6 +161,12 @@ namespace FirmwareUpdateLib
                     return;
                 }
             }
+
+            // The firmware is copied after any hex conversion, so Firm holds the binary image.
+            // The 128 spare bytes let the last partial block read zeros.
+            len = p.m_Len;
+            byte[] Firm = new byte[len + 128];
+            System.Array.Copy(p.m_pBuf, Firm, len);
 
             if (p.NeedSwitchRS232)
             {
