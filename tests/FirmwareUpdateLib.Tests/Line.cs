@@ -1,0 +1,190 @@
+// Test helpers: a serial line to the device stand-in, and a hand on a dialog's controls.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FirmwareUpdateLib.Tests
+{
+    /// <summary>A socat pty pair, the device stand-in playing a chip on its device end, and the
+    /// host's open SerialPort on the other end.</summary>
+    sealed class Line : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "fwline-" + Guid.NewGuid().ToString("N"));
+        public readonly SerialPort Port;
+        readonly Process socat, standIn;
+
+        public Line(string chip, string switchHex = "")
+        {
+            Directory.CreateDirectory(Dir);
+            socat = Start("socat", "pty,raw,echo=0,link=" + Dir + "/host,ignoreeof pty,raw,echo=0,link=" + Dir + "/device");
+            Wait(() => File.Exists(Dir + "/host") && File.Exists(Dir + "/device"), 5);
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
+            standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/image.bin " + switchHex);
+            Assert.Equal("ready", standIn.StandardOutput.ReadLine());
+            Port = new SerialPort(Dir + "/host", 115200);
+            Port.Open();
+        }
+
+        static Process Start(string file, string arguments)
+        {
+            return Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+        }
+
+        /// <summary>The image that the stand-in wrote, or null when none came.</summary>
+        public byte[] Received(string suffix = "")
+        {
+            string path = Dir + "/image.bin" + suffix;
+            Wait(() => File.Exists(path), 3);
+            return File.Exists(path) ? File.ReadAllBytes(path) : null;
+        }
+
+        public string Write(string name, byte[] content)
+        {
+            File.WriteAllBytes(Path.Combine(Dir, name), content);
+            return Path.Combine(Dir, name);
+        }
+
+        public void Dispose()
+        {
+            Port.Dispose();
+            foreach (Process process in new[] { standIn, socat })
+                if (process != null && !process.HasExited)
+                    process.Kill();
+            Directory.Delete(Dir, true);
+        }
+
+        /// <summary>Pumps the UI thread's events until done or the time is up.</summary>
+        public static void Wait(Func<bool> done, double seconds)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+    }
+
+    static class Dialog
+    {
+        public static T Get<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>Shows the form, sets the file as Load File does, clicks Start and waits for
+        /// the worker to end; returns the status text.</summary>
+        public static string Run(Form form, string file, double seconds = 60)
+        {
+            form.Show();
+            Get<TextBox>(form, "FilePath_L").Text = file;
+            Get<Button>(form, "Start").PerformClick();
+            FieldInfo running = form.GetType().GetField("m_bTheadIsOn");
+            Line.Wait(() => !(bool)running.GetValue(form), seconds);
+            Line.Wait(() => false, 0.3);
+            return Get<Label>(form, "StatusInfo").Text;
+        }
+
+        /// <summary>Answers every message box that opens while it is alive with its first button,
+        /// and keeps their texts.</summary>
+        public sealed class MessageBoxes : IDisposable
+        {
+            public readonly List<string> Texts = new List<string>();
+            readonly Thread watcher;
+            volatile bool stop;
+
+            public MessageBoxes()
+            {
+                watcher = new Thread(() =>
+                {
+                    while (!stop)
+                    {
+                        foreach (Form box in OpenBoxes())
+                        {
+                            Texts.Add((string)Field(box, "msgbox_text"));
+                            Button ok = ((Button[])Field(box, "buttons"))[0];
+                            box.Invoke(new Action(ok.PerformClick));
+                        }
+                        Thread.Sleep(50);
+                    }
+                });
+                watcher.Start();
+            }
+
+            static List<Form> OpenBoxes()
+            {
+                List<Form> boxes = new List<Form>();
+                try
+                {
+                    foreach (Form form in Application.OpenForms)
+                        if (form.GetType().Name == "MessageBoxForm" && form.IsHandleCreated && form.Visible)
+                            boxes.Add(form);
+                }
+                catch (InvalidOperationException)
+                {
+                    // The list changed while it was read: look again on the next round.
+                }
+                return boxes;
+            }
+
+            static object Field(Form box, string name)
+            {
+                return box.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            }
+
+            public void Dispose()
+            {
+                stop = true;
+                watcher.Join();
+            }
+        }
+    }
+
+    static class Images
+    {
+        /// <summary>A repeatable image of the given length, holding every byte value.</summary>
+        public static byte[] Make(int length)
+        {
+            byte[] image = new byte[length];
+            new Random(length).NextBytes(image);
+            return image;
+        }
+
+        /// <summary>Intel HEX records, 16 data bytes each, CR LF line ends.</summary>
+        public static string Hex(byte[] data, int address)
+        {
+            StringBuilder text = new StringBuilder();
+            for (int i = 0; i < data.Length; i += 16)
+            {
+                byte[] chunk = new byte[Math.Min(16, data.Length - i)];
+                Array.Copy(data, i, chunk, 0, chunk.Length);
+                text.Append(Record(0, address + i, chunk));
+            }
+            return text.ToString();
+        }
+
+        public static string Record(int type, int address, params byte[] data)
+        {
+            StringBuilder record = new StringBuilder(":");
+            byte sum = (byte)(data.Length + (address >> 8) + address + type);
+            record.AppendFormat("{0:X2}{1:X4}{2:X2}", data.Length, address & 0xffff, type);
+            foreach (byte b in data)
+            {
+                record.AppendFormat("{0:X2}", b);
+                sum += b;
+            }
+            return record.AppendFormat("{0:X2}\r\n", (byte)-sum).ToString();
+        }
+
+        public const string End = ":00000001FF\r\n";
+    }
+}
