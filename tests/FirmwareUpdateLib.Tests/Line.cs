@@ -28,7 +28,7 @@ namespace FirmwareUpdateLib.Tests
             socat = Start("socat", "pty,raw,echo=0,link=" + Dir + "/host,ignoreeof pty,raw,echo=0,link=" + Dir + "/device");
             Wait(() => File.Exists(Dir + "/host") && File.Exists(Dir + "/device"), 5);
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-            standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/image.bin " + switchHex);
+            standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/received.bin " + switchHex);
             Assert.Equal("ready", standIn.StandardOutput.ReadLine());
             Port = new SerialPort(Dir + "/host", 115200);
             Port.Open();
@@ -42,7 +42,7 @@ namespace FirmwareUpdateLib.Tests
         /// <summary>The image that the stand-in wrote, or null when none came.</summary>
         public byte[] Received(string suffix = "")
         {
-            string path = Dir + "/image.bin" + suffix;
+            string path = Dir + "/received.bin" + suffix;
             Wait(() => File.Exists(path), 3);
             return File.Exists(path) ? File.ReadAllBytes(path) : null;
         }
