@@ -1,0 +1,54 @@
+using System;
+using System.Text;
+using Xunit;
+
+namespace FirmwareUpdateLib.Tests
+{
+    public class ValensTests
+    {
+        static readonly byte[] Switch = { 0xA5, 0x02, 0x5A };
+
+        /// <summary>The image as the device gets it: its last packet padded with 0xFF.</summary>
+        static byte[] Padded(byte[] image)
+        {
+            byte[] padded = new byte[(image.Length + 127) / 128 * 128];
+            for (int i = 0; i < padded.Length; i++)
+                padded[i] = i < image.Length ? image[i] : (byte)0xff;
+            return padded;
+        }
+
+        [Fact]
+        public void BinUpdatePadsTheLastPacket()
+        {
+            byte[] image = Images.Make(300);
+            using (Line line = new Line("Valens", "A5025A"))
+            {
+                Valens dialog = new Valens(line.Port, 115200, Switch, "Valens");
+                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.bin", image)));
+                Assert.Equal(Padded(image), line.Received());
+                Assert.Null(line.Received(".ext"));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void HexUpdateSendsTheExtensionBlockApart()
+        {
+            byte[] image = Images.Make(300);
+            byte[] extension = Images.Make(32);
+            string hex = Images.Hex(image, 0) + Images.Record(4, 0, 0x00, 0x01)
+                + Images.Hex(extension, 0xFF80) + Images.End;
+            byte[] expected = new byte[128];
+            for (int i = 0; i < 128; i++)
+                expected[i] = i < 32 ? extension[i] : (byte)0xff;
+            using (Line line = new Line("Valens", "A5025A"))
+            {
+                Valens dialog = new Valens(line.Port, 115200, Switch, "Valens");
+                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
+                Assert.Equal(Padded(image), line.Received());
+                Assert.Equal(expected, line.Received(".ext"));
+                dialog.Close();
+            }
+        }
+    }
+}
