@@ -374,7 +374,7 @@ namespace FirmwareUpdateLib
                     }
                 }
                 bytesToWrite *= MAX_BLOCK_SIZE; ;
-                Array.Copy(p.m_pBuf, (long)j, sendBuf, 6, (long)bytesToWrite);
+                Array.Copy(p.m_pBuf, (long)j, sendBuf, 6, Math.Min(bytesToWrite, p.m_Len - j));
 
 
 
