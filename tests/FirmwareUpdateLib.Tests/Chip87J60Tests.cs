@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.Ports;
 using System.Text;
 using Xunit;
 
@@ -36,6 +38,36 @@ namespace FirmwareUpdateLib.Tests
             byte[] slice = new byte[length];
             Array.Copy(data, start, slice, 0, length);
             return slice;
+        }
+
+        [Fact]
+        public void LoadRules()
+        {
+            Dialog.CheckLoadRules(new Chip87J60(new SerialPort(), 115200, null, "Chip87J60", false),
+                "Load firmware file first.", "notes is not firmware file!", Path.GetTempPath() + "chip87j60.Bin");
+        }
+
+        [Fact]
+        public void SilentDeviceFailsToConnect()
+        {
+            using (Line line = new Line(null))
+            {
+                Chip87J60 dialog = new Chip87J60(line.Port, 115200, new byte[] { 0xA5 }, "Chip87J60", true);
+                Assert.Equal("Fail to Connect the Microchip!", Dialog.Run(dialog, line.Write("image.bin", Images.Make(300))));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void AbortEndsTheRetriesOfASilentBootLoader()
+        {
+            using (Line line = new Line(null))
+            using (Dialog.MessageBoxes boxes = new Dialog.MessageBoxes())
+            {
+                Chip87J60 dialog = new Chip87J60(line.Port, 115200, null, "Chip87J60", false);
+                Assert.Equal("Fail to write flash!", Dialog.Run(dialog, line.Write("image.bin", Images.Make(300)), "Erase falsh..."));
+                dialog.Close();
+            }
         }
     }
 }

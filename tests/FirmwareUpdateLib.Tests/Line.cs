@@ -27,9 +27,13 @@ namespace FirmwareUpdateLib.Tests
             Directory.CreateDirectory(Dir);
             socat = Start("socat", "pty,raw,echo=0,link=" + Dir + "/host,ignoreeof pty,raw,echo=0,link=" + Dir + "/device");
             Wait(() => File.Exists(Dir + "/host") && File.Exists(Dir + "/device"), 5);
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-            standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/received.bin " + switchHex);
-            Assert.Equal("ready", standIn.StandardOutput.ReadLine());
+            // Without a chip nothing answers on the device end.
+            if (chip != null)
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
+                standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/received.bin " + switchHex);
+                Assert.Equal("ready", standIn.StandardOutput.ReadLine());
+            }
             Port = new SerialPort(Dir + "/host", 115200);
             Port.Open();
         }
@@ -82,16 +86,49 @@ namespace FirmwareUpdateLib.Tests
         }
 
         /// <summary>Shows the form, sets the file as Load File does, clicks Start and waits for
-        /// the worker to end; returns the status text.</summary>
-        public static string Run(Form form, string file, double seconds = 60)
+        /// the worker to end, clicking Abort once the status is abortAt; returns the status text.</summary>
+        public static string Run(Form form, string file, string abortAt = null, double seconds = 60)
         {
             form.Show();
             Get<TextBox>(form, "FilePath_L").Text = file;
             Get<Button>(form, "Start").PerformClick();
             FieldInfo running = form.GetType().GetField("m_bTheadIsOn");
-            Line.Wait(() => !(bool)running.GetValue(form), seconds);
+            Label status = Get<Label>(form, "StatusInfo");
+            Line.Wait(() =>
+            {
+                if (status.Text == abortAt)
+                    Get<Button>(form, "Abort").PerformClick();
+                return !(bool)running.GetValue(form);
+            }, seconds);
             Line.Wait(() => false, 0.3);
             return Get<Label>(form, "StatusInfo").Text;
+        }
+
+        /// <summary>Start with no file asks for one; a dropped file of another extension is
+        /// refused; a dropped firmware file is taken with its size.</summary>
+        public static void CheckLoadRules(Form form, string loadFirst, string refused, string firmware)
+        {
+            using (MessageBoxes boxes = new MessageBoxes())
+            {
+                form.Show();
+                Get<Button>(form, "Start").PerformClick();
+                Drop(form, "/tmp/notes.txt");
+                Assert.Equal(new[] { loadFirst, refused }, boxes.Texts);
+                File.WriteAllBytes(firmware, new byte[300]);
+                Drop(form, firmware);
+                Assert.Equal(new[] { firmware, "300" }, new[] { Get<TextBox>(form, "FilePath_L").Text, Get<Label>(form, "FWFileSize").Text });
+                Assert.Equal(2, boxes.Texts.Count);
+                File.Delete(firmware);
+                form.Close();
+            }
+        }
+
+        static void Drop(Form form, string path)
+        {
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(
+                Get<Panel>(form, "DropFilePanel"),
+                new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All) });
         }
 
         /// <summary>Answers every message box that opens while it is alive with its first button,

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.Ports;
 using System.Text;
 using Xunit;
 
@@ -47,6 +49,36 @@ namespace FirmwareUpdateLib.Tests
                 Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
                 Assert.Equal(Padded(image), line.Received());
                 Assert.Equal(expected, line.Received(".ext"));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void LoadRules()
+        {
+            Dialog.CheckLoadRules(new Valens(new SerialPort(), 115200, Switch, "Valens"),
+                "Load Valens Firmware File First.", "notes is not firmware file!", Path.GetTempPath() + "valens.hex");
+        }
+
+        [Fact]
+        public void SilentDeviceFailsToConnect()
+        {
+            using (Line line = new Line(null))
+            {
+                Valens dialog = new Valens(line.Port, 115200, Switch, "Valens");
+                Assert.Equal("Fail to Connect the Valens !", Dialog.Run(dialog, line.Write("image.bin", Images.Make(300))));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void AbortStopsBetweenPackets()
+        {
+            using (Line line = new Line("Valens", "A5025A"))
+            {
+                Valens dialog = new Valens(line.Port, 115200, Switch, "Valens");
+                Assert.Equal("Failed9", Dialog.Run(dialog, line.Write("image.bin", Images.Make(128 * 40)), "1"));
+                Assert.Null(line.Received());
                 dialog.Close();
             }
         }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.IO.Ports;
 using System.Text;
 using Xunit;
 
@@ -17,6 +19,36 @@ namespace FirmwareUpdateLib.Tests
                 W78E365 dialog = new W78E365(line.Port, 115200, new byte[] { 0xA5, 0x01, 0x5A }, "W78E365", true);
                 Assert.Equal("Complete !", Dialog.Run(dialog, line.Write(name, file)));
                 Assert.Equal(image, line.Received());
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void LoadRules()
+        {
+            Dialog.CheckLoadRules(new W78E365(new SerialPort(), 115200, null, "W78E365", false),
+                "Load W78E365 Firmware File First.", "notes is not firmware file!", Path.GetTempPath() + "w78e365.bin");
+        }
+
+        [Fact]
+        public void SilentDeviceFailsToConnect()
+        {
+            using (Line line = new Line(null))
+            {
+                W78E365 dialog = new W78E365(line.Port, 115200, new byte[] { 0xA5 }, "W78E365", true);
+                Assert.Equal("Fail to Connect the W78E365 !", Dialog.Run(dialog, line.Write("image.bin", Images.Make(300))));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void AbortStopsBetweenBlocks()
+        {
+            using (Line line = new Line("W78E365", "A5"))
+            {
+                W78E365 dialog = new W78E365(line.Port, 115200, new byte[] { 0xA5 }, "W78E365", true);
+                Assert.Equal("Failed", Dialog.Run(dialog, line.Write("image.bin", Images.Make(30000)), "Writing..."));
+                Assert.Null(line.Received());
                 dialog.Close();
             }
         }
