@@ -79,7 +79,9 @@ namespace FirmwareUpdateLib
 
         public void ShowLoading(bool en)
         {
-            if (this.Loading.InvokeRequired)
+            // The form decides: Loading is hidden and has no handle until shown, and a control
+            // without a handle never asks to be invoked under Mono, so a worker would create it.
+            if (this.InvokeRequired)
             {
                 EnableLoad LoadingCallback = new EnableLoad(ShowLoading);
                 this.BeginInvoke(LoadingCallback, new object[] { en });

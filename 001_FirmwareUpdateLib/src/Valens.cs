@@ -179,7 +179,9 @@ namespace FirmwareUpdateLib
         }
         public void ShowLoading(bool en)
         {
-            if (Loading.InvokeRequired)
+            // The form decides: Loading is hidden and has no handle until shown, and a control
+            // without a handle never asks to be invoked under Mono, so a worker would create it.
+            if (InvokeRequired)
             {
                 EnableLoad s = new EnableLoad(ShowLoading);
                 this.BeginInvoke(s, new Object[] { en });

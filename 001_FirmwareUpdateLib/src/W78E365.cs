@@ -96,7 +96,9 @@ namespace FirmwareUpdateLib
         }
         public void ShowLoading(bool en)
         {
-            if (this.Loading.InvokeRequired)
+            // The form decides: Loading is hidden and has no handle until shown, and a control
+            // without a handle never asks to be invoked under Mono, so a worker would create it.
+            if (this.InvokeRequired)
             {
                 EnableLoad d = new EnableLoad(ShowLoading);
                 this.BeginInvoke(d, new object[] { en });//this.Invoke 的時候，一定要通過一個托管的Delegate
