@@ -7,17 +7,19 @@ namespace FirmwareUpdateLib.Tests
 {
     public class W78E365Tests
     {
-        [Theory]
-        [InlineData("image.bin")]
-        [InlineData("image.hex")]
-        public void UpdateSendsTheBinaryImage(string name)
+        [Fact]
+        public void UpdateSendsTheBinaryImageOfABinAndThenAHex()
         {
             byte[] image = Images.Make(300);
             using (Line line = new Line("W78E365", "A5015A"))
             {
-                byte[] file = name.EndsWith(".hex") ? Encoding.ASCII.GetBytes(Images.Hex(image, 0) + Images.End) : image;
                 W78E365 dialog = new W78E365(line.Port, 115200, new byte[] { 0xA5, 0x01, 0x5A }, "W78E365", true);
-                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write(name, file)));
+                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.bin", image)));
+                Assert.Equal(image, line.Received());
+                // A second Start in the same dialog: the busy picture was first shown by the first run's thread.
+                File.Delete(line.Dir + "/received.bin");
+                string hex = Images.Hex(image, 0) + Images.End;
+                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
                 Assert.Equal(image, line.Received());
                 dialog.Close();
             }
