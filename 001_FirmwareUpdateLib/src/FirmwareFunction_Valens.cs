@@ -35,6 +35,8 @@ namespace FirmwareUpdateLib
             for(int k=0;k<128;k++)
                 padding[k]=0xff;
 
+            // Only this file's HEX records may set the extension block, not an earlier file's.
+            p.m_valensExtLen = 0;
             if (p.m_pBuf[0] == ':')
             {
                 //convert from hex to bin
