@@ -20,21 +20,7 @@ namespace FirmwareUpdateLib.Tests
         }
 
         [Fact]
-        public void BinUpdatePadsTheLastPacket()
-        {
-            byte[] image = Images.Make(300);
-            using (Line line = new Line("Valens", "A5025A"))
-            {
-                Valens dialog = new Valens(line.Port, 115200, Switch, "Valens");
-                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.bin", image)));
-                Assert.Equal(Padded(image), line.Received());
-                Assert.Null(line.Received(".ext"));
-                dialog.Close();
-            }
-        }
-
-        [Fact]
-        public void HexUpdateSendsTheExtensionBlockApart()
+        public void HexSendsItsExtensionBlockApartAndABinAfterItNone()
         {
             byte[] image = Images.Make(300);
             byte[] extension = Images.Make(32);
@@ -49,6 +35,11 @@ namespace FirmwareUpdateLib.Tests
                 Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
                 Assert.Equal(Padded(image), line.Received());
                 Assert.Equal(expected, line.Received(".ext"));
+                File.Delete(line.Dir + "/received.bin");
+                File.Delete(line.Dir + "/received.bin.ext");
+                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.bin", image)));
+                Assert.Equal(Padded(image), line.Received());
+                Assert.Null(line.Received(".ext"));
                 dialog.Close();
             }
         }
