@@ -120,17 +120,44 @@ namespace ConnectorTool
 
         public bool Rts
         {
-            set { try { port.RtsEnable = value; } catch (Exception) { } }
+            set
+            {
+                try
+                {
+                    port.RtsEnable = value;
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
 
         public bool Dtr
         {
-            set { try { port.DtrEnable = value; } catch (Exception) { } }
+            set
+            {
+                try
+                {
+                    port.DtrEnable = value;
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
 
         public bool Break
         {
-            set { try { port.BreakState = value; } catch (Exception) { } }
+            set
+            {
+                try
+                {
+                    port.BreakState = value;
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
     }
 }

@@ -112,7 +112,7 @@ namespace FirmwareUpdateLib.Tests
             {
                 form.Show();
                 Get<Button>(form, "Start").PerformClick();
-                Drop(form, "/tmp/notes.txt");
+                Drop(form, Path.Combine(Path.GetTempPath(), "notes.txt"));
                 Assert.Equal(new[] { loadFirst, refused }, boxes.Texts);
                 File.WriteAllBytes(firmware, new byte[300]);
                 Drop(form, firmware);
