@@ -19,7 +19,8 @@ namespace FirmwareUpdateLib
         public bool m_bTheadIsOn;
         public bool NeedSwitchRS232;
         public int DeviceBuadrate;
-        public byte[] SwitchCmd;
+        // The command boxes write up to 20 bytes, with or without a switch command given.
+        public byte[] SwitchCmd = new byte[20];
         public int SwitchCmdLength;
 
 
@@ -35,7 +36,7 @@ namespace FirmwareUpdateLib
             if (Needswitch == true)
             {
                 SwitchCmdLength = switchCommand.Length;
-                SwitchCmd = new byte[SwitchCmdLength];
+                SwitchCmd = new byte[Math.Max(SwitchCmdLength, 20)];
                 // The command is copied so that later key-up edits do not change the caller's
                 // array.
                 Array.Copy(switchCommand, 0, SwitchCmd, 0, SwitchCmdLength);
@@ -114,7 +115,7 @@ namespace FirmwareUpdateLib
 
             if (DR == System.Windows.Forms.DialogResult.OK)
             {
-                using (FileStream FS = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream FS = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     FWFileSize.Text = FS.Length.ToString();
                     FilePath_L.Text = OpenFWFile.FileName;
@@ -138,9 +139,17 @@ namespace FirmwareUpdateLib
                 return;
             }
 
+            // Only one worker is started while m_bTheadIsOn stays true. It is set before the
+            // thread starts, so a second click returns here, before the worker's buffer is read
+            // again.
+            if (m_bTheadIsOn)
+            {
+                return;
+            }
+
             // The file is read again on every Start, so the buffer matches the file at that moment
             // rather than at load time.
-            using (FileStream FS = new FileStream(FilePath_L.Text, FileMode.Open))
+            using (FileStream FS = new FileStream(FilePath_L.Text, FileMode.Open, FileAccess.Read))
             {
                 m_Len = FS.Length;
                 if (m_pBuf != null)
@@ -153,12 +162,6 @@ namespace FirmwareUpdateLib
                 FS.Close();
             }
 
-            // Only one worker is started while m_bTheadIsOn stays true. It is set before the
-            // thread starts, so a second click returns here.
-            if (m_bTheadIsOn)
-            {
-                return;
-            }
             m_bTheadIsOn = true;
             m_bStop = false;
             StatusInfo.Text = "";
@@ -350,14 +353,15 @@ namespace FirmwareUpdateLib
             {
                 string Extname;
                 string temp0;
-                FilePath_L.Text = path;
                 Extname = Path.GetExtension(path);
                 temp0 = Path.GetFileNameWithoutExtension(path);
                 // Extension matching is case-sensitive and accepts only these four spellings, so
                 // ".HEX" is rejected.
                 if ((Extname == ".bin") || (Extname == ".hex") || (Extname == ".Hex") || (Extname == ".Bin"))
                 {
-                    using (FileStream FS = new FileStream(path, FileMode.Open))
+                    // A refused file leaves the path and size of the loaded one.
+                    FilePath_L.Text = path;
+                    using (FileStream FS = new FileStream(path, FileMode.Open, FileAccess.Read))
                     {
                         FWFileSize.Text = FS.Length.ToString();
                         FS.Close();

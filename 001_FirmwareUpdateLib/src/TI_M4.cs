@@ -272,7 +272,7 @@ namespace FirmwareUpdateLib
             DialogResult dr = OpenFWFile.ShowDialog();
             if (dr == DialogResult.OK)
             {
-                using (FileStream fs = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream fs = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     FWFileSize.Text = fs.Length.ToString();
                     FilePath_L.Text = OpenFWFile.FileName;
@@ -294,17 +294,16 @@ namespace FirmwareUpdateLib
                 return;
             }
 
-            // Only one transfer may run at a time. Every early return below must clear this flag,
-            // or Start stays dead.
+            // Only one transfer may run at a time. The flag is set once the file is read, and every
+            // early return after that must clear it, or Start stays dead.
             if (m_bTheadIsOn)
                 return;
-            m_bTheadIsOn = true;
 
             // Clear an abort request left over from an earlier run before the new transfer begins.
             m_bStop = false;
             StatusInfo.Text = "";
             // read bin file
-            using (FileStream fs = new FileStream(FilePath_L.Text, FileMode.Open))
+            using (FileStream fs = new FileStream(FilePath_L.Text, FileMode.Open, FileAccess.Read))
             {
                 m_Len = fs.Length;
                 if (m_pBuf != null)
@@ -316,6 +315,7 @@ namespace FirmwareUpdateLib
                 m_pBuf = bw.ReadBytes((int)m_Len);
                 fs.Close();
             }
+            m_bTheadIsOn = true;
 			// A file shorter than 13 bytes cannot hold the header. m_bTheadIsOn is cleared first
 			// so Start can be pressed again.
 			if (m_Len < 13)
@@ -361,12 +361,13 @@ namespace FirmwareUpdateLib
             // Only the first dropped file is used, since both branches break out of the loop.
             foreach (string Filepath in FileForOpen)
             {
-                FilePath_L.Text = Filepath;
                 string ExtensionName = Path.GetExtension(Filepath);
                 string filepath = Path.GetFileNameWithoutExtension(Filepath);
                 if (ExtensionName == ".bin" || ExtensionName == ".Bin" )
                 {
-                    using (FileStream fs = new FileStream(Filepath, FileMode.Open))
+                    // A refused file leaves the path and size of the loaded one.
+                    FilePath_L.Text = Filepath;
+                    using (FileStream fs = new FileStream(Filepath, FileMode.Open, FileAccess.Read))
                     {
                         FWFileSize.Text = fs.Length.ToString();
                         fs.Close();

@@ -69,7 +69,7 @@ namespace FirmwareUpdateLib
             DialogResult path = OpenFWFile.ShowDialog();
             if (path == DialogResult.OK)
             {
-                using (FileStream fs = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream fs = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     FWFileSize.Text = fs.Length.ToString();
                     FilePath_L.Text = OpenFWFile.FileName;
@@ -89,7 +89,11 @@ namespace FirmwareUpdateLib
 
         private void Start_Click(object sender, EventArgs e)
         {
-           
+            // While an update runs, Start returns here and leaves its buffer alone.
+            if (m_bTheadIsOn)
+            {
+                return;
+            }
           
             #region Drop file
             String LoadFileWarn;
@@ -107,7 +111,7 @@ namespace FirmwareUpdateLib
             {
                 // 讀入檔案
                 #region WriteFlash
-                using (FileStream fs1 = new FileStream(FilePath_L.Text, FileMode.Open))
+                using (FileStream fs1 = new FileStream(FilePath_L.Text, FileMode.Open, FileAccess.Read))
                 {
                     m_Len = fs1.Length;
                     if (m_pBuf != null)
@@ -125,10 +129,6 @@ namespace FirmwareUpdateLib
                     fs1.Close();
                 }
                 #endregion
-            }
-            if (m_bTheadIsOn)
-            {
-                return;
             }
 
             m_bTheadIsOn = true;
@@ -229,7 +229,6 @@ namespace FirmwareUpdateLib
             // and returns, so later dropped paths are never examined.
             foreach (string path in s)                          // 從路徑中分離出需要的資訊
             {
-                FilePath_L.Text = path;
                 string fileExternsion = Path.GetExtension(path);
                 string fileName = Path.GetFileNameWithoutExtension(path);
                 // The comparison is case-sensitive, so only these four spellings pass; a file
@@ -237,7 +236,9 @@ namespace FirmwareUpdateLib
                 if (fileExternsion == ".bin" || fileExternsion == ".hex" || fileExternsion == ".Hex" || fileExternsion == ".Bin")
                 {
                     #region
-                    using (FileStream fs = new FileStream(path, FileMode.Open))
+                    // A refused file leaves the path and size of the loaded one.
+                    FilePath_L.Text = path;
+                    using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                     {
                         FWFileSize.Text = fs.Length.ToString();
                         fs.Close();

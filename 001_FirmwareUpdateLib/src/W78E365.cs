@@ -46,7 +46,7 @@ namespace FirmwareUpdateLib
 
             if (R == DialogResult.OK)
             {
-                using (FileStream fs = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream fs = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     FWFileSize.Text = fs.Length.ToString();
                     FilePath_L.Text = OpenFWFile.FileName;
@@ -149,7 +149,11 @@ namespace FirmwareUpdateLib
                 return;
             }
 
-            using (FileStream fs = new FileStream(FilePath_L.Text, FileMode.Open))
+            //此線程只作一次
+            // While a job runs, Start returns here and leaves its buffer alone.
+            if (m_bTheadIsOn) return;
+
+            using (FileStream fs = new FileStream(FilePath_L.Text, FileMode.Open, FileAccess.Read))
             {
                 #region Load And close file
                 // The file is read again at Start, so the bytes flashed are the file's contents
@@ -170,12 +174,8 @@ namespace FirmwareUpdateLib
                 #endregion
             }
 
-            //此線程只作一次
-            if (m_bTheadIsOn) return;
-
             #region 開啟執行緒
-            // Only one job runs per dialog. While m_bTheadIsOn is true, a later Start click still
-            // reloads m_pBuf from the file but returns before starting another thread.
+            // Only one job runs per dialog: m_bTheadIsOn is set before its thread starts.
             m_bTheadIsOn = true;
             // Clear any earlier Abort first, or the new job would see m_bStop already set.
             m_bStop = false;
@@ -234,15 +234,16 @@ namespace FirmwareUpdateLib
             foreach (String s in FD)
             {
                 //每個檔案都去抓出來確認
-                FilePath_L.Text = s;
                 Extension = Path.GetExtension(s);
                 name = Path.GetFileNameWithoutExtension(s);
 
                 // This check is case sensitive, so ".BIN" or ".HEX" is rejected.
                 if (Extension == ".bin" || Extension == ".hex" || Extension == ".Hex" || Extension == ".Bin")
                 {
+                    // A refused file leaves the path and size of the loaded one.
+                    FilePath_L.Text = s;
                     //Open F/W file size
-                    using (FileStream fs = new FileStream(s, FileMode.Open))
+                    using (FileStream fs = new FileStream(s, FileMode.Open, FileAccess.Read))
                     {
                         FWFileSize.Text = fs.Length.ToString();
                         fs.Close();
