@@ -24,6 +24,10 @@ namespace FirmwareUpdateLib
         private const int ERASE_PAGE_SIZE = 1024;
         private const int ERASE_BLOCK_SIZE = 4096;
 
+        // The image's first four bytes, saved by the first write attempt: a retry finds them in
+        // p.m_pBuf already replaced by the bootloader jump.
+        private byte[] Reset;
+
         public void Excute()
         {
 
@@ -151,7 +155,7 @@ namespace FirmwareUpdateLib
             TempTestBuf[p.m_Len] = '\0';
             p.m_Len = 0;
 
-            while (TempState)
+            while (TempState && i < TempLen)
             {
                 LineBuf[0] = ':';
                 j = 1;
@@ -180,9 +184,9 @@ namespace FirmwareUpdateLib
                     }
                     else
                     {
-                        // Cuts the two checksum characters and the line ending, assuming CR LF, so
-                        // the record checksum is neither parsed nor checked.
-                        LineBuf[j - 4] = '\0';
+                        // Cuts the two checksum characters and the line ending, CR LF or LF alone,
+                        // so the record checksum is neither parsed nor checked.
+                        LineBuf[j - (LineBuf[j - 2] == '\r' ? 4 : 3)] = '\0';
                         TempStr = "";
                         TempStr += LineBuf[1];
                         TempStr += LineBuf[2];
@@ -262,9 +266,8 @@ namespace FirmwareUpdateLib
         {
             int i = 0;
             int j = 0;
-            // This buffer is sized len*2, but the worst case is len*2+1 once the trailing ETX is
-            // added.
-            byte[] send_buf = new byte[len * 2];
+            // The worst case is len*2+1 once the trailing ETX is added.
+            byte[] send_buf = new byte[len * 2 + 1];
 
 
             for (i = 0; i < len; i++)
@@ -292,7 +295,6 @@ namespace FirmwareUpdateLib
             byte[] sendBuf = new byte[5000];
             byte[] RecBuf = new byte[20];
 
-            byte[] Reset = new byte[4];
             int i = 0;
             long j = 0;
             long bytesToWrite = 0;
@@ -301,7 +303,11 @@ namespace FirmwareUpdateLib
             // Keep the image's first four bytes, which hold the reset vector, so they can be
             // written last. Until the final step the device keeps jumping into the bootloader if
             // the transfer is cut off.
-            Array.Copy(p.m_pBuf, Reset, 4);
+            if (Reset == null)
+            {
+                Reset = new byte[4];
+                Array.Copy(p.m_pBuf, Reset, 4);
+            }
 
             // These bytes replace the reset vector in the data sent in the first block.
             p.m_pBuf[0] = 0x01;
