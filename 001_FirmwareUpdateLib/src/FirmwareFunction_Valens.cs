@@ -396,7 +396,7 @@ namespace FirmwareUpdateLib
             System.Array.Clear(p.m_pBuf, 0, (int)p.m_Len);
             hextemp[p.m_Len] = '\0';
             p.m_Len = 0;
-            while (bFlag)
+            while (bFlag && indice < tempLen)
             {
                 //Start 
                 temp[0] = ':';
@@ -426,9 +426,12 @@ namespace FirmwareUpdateLib
                     if (dataAddr >= 0xF000 && baseAddr != 0)
                     {
                         p.m_valensExtLen = 128;
-                        // Example: address 0xFF90 becomes index 0x10 in m_valensExtBuf.
+                        // Example: address 0xFF90 becomes index 0x10 in m_valensExtBuf. The buffer
+                        // starts at 0xFF80, so a record below that fails the conversion.
                         dataAddr -= 0xff80;
-                        temp[cnt - 4] = '\0';
+                        if (dataAddr < 0)
+                            return false;
+                        temp[cnt - (temp[cnt - 2] == '\r' ? 4 : 3)] = '\0';
                         str += temp[1];
                         str += temp[2];
                         Bytes = Convert.ToInt32(str, 16);
@@ -444,7 +447,8 @@ namespace FirmwareUpdateLib
                     }
                     else
                     {
-                        temp[cnt - 4] = '\0';
+                        // Cuts the checksum and the line ending, CR LF or LF alone.
+                        temp[cnt - (temp[cnt - 2] == '\r' ? 4 : 3)] = '\0';
                         str = "";
                         str += temp[1];
                         str += temp[2];
@@ -584,7 +588,7 @@ namespace FirmwareUpdateLib
             int i;
             int j=0;
             // The worst case, where every byte needs an escape, needs 2*len+1 bytes.
-            byte[] out0 = new byte[len*2]; // Input length * 2
+            byte[] out0 = new byte[len*2+1]; // Input length * 2 + 1
             for ( i = 0 ; i < len ; i ++)
             {
                 if((In[i] == 0x0F) || (In[i] == 0x04) || (In[i] == 0x05))
