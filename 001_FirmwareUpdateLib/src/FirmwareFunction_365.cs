@@ -494,7 +494,7 @@ namespace FirmwareUpdateLib
             hexText[p.m_Len] = '\0';
             p.m_Len = 0;
 
-            while (flag)
+            while (flag && ptr < Len)
             {
                 c[0] = ':';
                 i = 1;
@@ -520,9 +520,9 @@ namespace FirmwareUpdateLib
                     // copied into the image.
                     if ((Lo_Bi & 0xfff8) != 0xfff8 && (Lo_Bi & 0xfffa) != 0xfffa && (Lo_Bi & 0xfffd) != 0xfffb)
                     {
-                        // The four characters before the terminator are the two-digit checksum and
-                        // the line break. They are cut off and never validated.
-                        c[i - 4] = '\0';
+                        // The checksum and the line break (CR LF or LF alone) before the terminator
+                        // are cut off and never validated.
+                        c[i - (c[i - 2] == '\r' ? 4 : 3)] = '\0';
                         str = "";
                         str += c[1];
                         str += c[2];
@@ -592,7 +592,7 @@ namespace FirmwareUpdateLib
             int d = 0;
             int j = 0;
 
-            byte[] Out = new byte[len * 2];
+            byte[] Out = new byte[len * 2 + 1];
 
             for (d = 0; d < len; d++)
             {
@@ -660,7 +660,7 @@ namespace FirmwareUpdateLib
                 d = 0;
                 Retry = 0;
                 SUM = 0xb2;
-                while (d < 2)
+                while (d < 2 && !p.m_bStop)
                 {
 
                     InBuffer[0] = 0x55;
@@ -693,9 +693,9 @@ namespace FirmwareUpdateLib
                                 break;
                             p.m_Port.ClearReadBuf();
                         }
-                        // Retry only reaches 0 when all 20 attempts failed. A match on the last
-                        // attempt also leaves it at 0, which reports failure too.
-                        if (Retry == 0)
+                        // Only an echo of 0x55 ends the attempts early; a match on the last one
+                        // leaves Retry at 0 too.
+                        if (InBuffer[1] != 0x55)
                             return false;
                     }
                     p.m_Port.ClearReadBuf();
@@ -708,7 +708,7 @@ namespace FirmwareUpdateLib
                     if (InBuffer[1] != SUM)
                     {
                         // On a mismatch the value rotates among 0xb0, 0xb1 and 0xb3 and the outer
-                        // loop tries again. This loop has no upper bound.
+                        // loop tries again, until it succeeds or m_bStop is set.
                         if (SUM == 0xb0)
                             SUM = 0xb1;
                         else if (SUM == 0xb1)
@@ -756,6 +756,8 @@ namespace FirmwareUpdateLib
                         }
                     }
                 }
+                if (p.m_bStop)
+                    return false;
                 InBuffer[0] = 0x00;
                 p.m_Port.SendData(InBuffer, 0, 1);
                 InBuffer[0] = 0x5e;
@@ -856,9 +858,9 @@ namespace FirmwareUpdateLib
 
             INIT[0] = 0x0;
             // The length is sent minus one, low byte first. For 0x1200 bytes that is 0xFF and then
-            // 0x12. The high byte is taken from the full length, not from length minus one.
+            // 0x11.
             INIT[1] = (byte)((flash_byte - 1) & 255);
-            INIT[2] = (byte)(flash_byte >> 8);
+            INIT[2] = (byte)((flash_byte - 1) >> 8);
             // A zero byte goes out twice, then the two length bytes, each paced 25 ms apart. The
             // device expects these bytes one at a time.
             p.m_Port.SendData(INIT, 0, 1);
