@@ -20,22 +20,27 @@ namespace FirmwareUpdateLib.Tests
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "fwline-" + Guid.NewGuid().ToString("N"));
         public readonly SerialPort Port;
-        readonly Process socat, standIn;
+        readonly Process socat;
+        Process standIn;
 
         public Line(string chip, string switchHex = "")
         {
             Directory.CreateDirectory(Dir);
             socat = Start("socat", "pty,raw,echo=0,link=" + Dir + "/host,ignoreeof pty,raw,echo=0,link=" + Dir + "/device");
             Wait(() => File.Exists(Dir + "/host") && File.Exists(Dir + "/device"), 5);
-            // Without a chip nothing answers on the device end.
+            // Without a chip nothing answers on the device end, until Answer is called.
             if (chip != null)
-            {
-                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-                standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/received.bin " + switchHex);
-                Assert.Equal("ready", standIn.StandardOutput.ReadLine());
-            }
+                Answer(chip, switchHex);
             Port = new SerialPort(Dir + "/host", 115200);
             Port.Open();
+        }
+
+        /// <summary>Starts the device stand-in playing the chip.</summary>
+        public void Answer(string chip, string switchHex = "")
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
+            standIn = Start("mono", exe + " " + chip + " " + Dir + "/device " + Dir + "/received.bin " + switchHex);
+            Assert.Equal("ready", standIn.StandardOutput.ReadLine());
         }
 
         static Process Start(string file, string arguments)
@@ -86,38 +91,46 @@ namespace FirmwareUpdateLib.Tests
         }
 
         /// <summary>Shows the form, sets the file as Load File does, clicks Start and waits for
-        /// the worker to end, clicking Abort once the status is abortAt; returns the status text.</summary>
-        public static string Run(Form form, string file, string abortAt = null, double seconds = 60)
+        /// the worker to end; once the status is at, it clicks Abort, or does then. Returns the
+        /// status text. The file is held open for reading only, as by a viewer or on read-only
+        /// media: Start only reads it.</summary>
+        public static string Run(Form form, string file, string at = null, Action then = null, double seconds = 60)
         {
             form.Show();
             Get<TextBox>(form, "FilePath_L").Text = file;
-            Get<Button>(form, "Start").PerformClick();
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Get<Button>(form, "Start").PerformClick();
             FieldInfo running = form.GetType().GetField("m_bTheadIsOn");
             Label status = Get<Label>(form, "StatusInfo");
+            then = then ?? new Action(Get<Button>(form, "Abort").PerformClick);
             Line.Wait(() =>
             {
-                if (status.Text == abortAt)
-                    Get<Button>(form, "Abort").PerformClick();
+                if (status.Text == at)
+                {
+                    at = null;
+                    then();
+                }
                 return !(bool)running.GetValue(form);
             }, seconds);
             Line.Wait(() => false, 0.3);
             return Get<Label>(form, "StatusInfo").Text;
         }
 
-        /// <summary>Start with no file asks for one; a dropped file of another extension is
-        /// refused; a dropped firmware file is taken with its size.</summary>
+        /// <summary>Start with no file asks for one; a dropped firmware file, held open for
+        /// reading only, is taken with its size; a dropped file of another extension is refused and
+        /// leaves them.</summary>
         public static void CheckLoadRules(Form form, string loadFirst, string refused, string firmware)
         {
             using (MessageBoxes boxes = new MessageBoxes())
             {
                 form.Show();
                 Get<Button>(form, "Start").PerformClick();
+                File.WriteAllBytes(firmware, new byte[300]);
+                using (new FileStream(firmware, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Drop(form, firmware);
                 Drop(form, Path.Combine(Path.GetTempPath(), "notes.txt"));
                 Assert.Equal(new[] { loadFirst, refused }, boxes.Texts);
-                File.WriteAllBytes(firmware, new byte[300]);
-                Drop(form, firmware);
                 Assert.Equal(new[] { firmware, "300" }, new[] { Get<TextBox>(form, "FilePath_L").Text, Get<Label>(form, "FWFileSize").Text });
-                Assert.Equal(2, boxes.Texts.Count);
                 File.Delete(firmware);
                 form.Close();
             }

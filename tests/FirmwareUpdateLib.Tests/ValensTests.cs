@@ -20,7 +20,7 @@ namespace FirmwareUpdateLib.Tests
         }
 
         [Fact]
-        public void HexSendsItsExtensionBlockApartAndABinAfterItNone()
+        public void HexWithEitherLineEndSendsItsExtensionBlockApartAndABinAfterItNone()
         {
             byte[] image = Images.Make(300);
             byte[] extension = Images.Make(32);
@@ -32,16 +32,33 @@ namespace FirmwareUpdateLib.Tests
             using (Line line = new Line("Valens", "A5025A"))
             {
                 Valens dialog = new Valens(line.Port, 115200, Switch, "Valens");
-                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
-                Assert.Equal(Padded(image), line.Received());
-                Assert.Equal(expected, line.Received(".ext"));
-                File.Delete(line.Dir + "/received.bin");
-                File.Delete(line.Dir + "/received.bin.ext");
+                foreach (string end in new[] { "\r\n", "\n" })
+                {
+                    Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex.Replace("\r\n", end)))));
+                    Assert.Equal(Padded(image), line.Received());
+                    Assert.Equal(expected, line.Received(".ext"));
+                    File.Delete(line.Dir + "/received.bin");
+                    File.Delete(line.Dir + "/received.bin.ext");
+                }
                 Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.bin", image)));
                 Assert.Equal(Padded(image), line.Received());
                 Assert.Null(line.Received(".ext"));
                 dialog.Close();
             }
+        }
+
+        [Fact]
+        public void HexWithABaseAndDataBelowTheExtensionBlockFailsToConvert()
+        {
+            // With a base address set, records from 0xF000 up go to the block at 0xFF80.
+            string hex = Images.Hex(Images.Make(300), 0) + Images.Record(4, 0, 0x00, 0x01)
+                + Images.Hex(Images.Make(16), 0xF000) + Images.End;
+            string file = Path.GetTempPath() + "valens-f000.hex";
+            File.WriteAllText(file, hex);
+            Valens dialog = new Valens(new SerialPort(), 115200, Switch, "Valens");
+            Assert.Equal("Fail to convert the input from hex to bin!", Dialog.Run(dialog, file));
+            File.Delete(file);
+            dialog.Close();
         }
 
         [Fact]

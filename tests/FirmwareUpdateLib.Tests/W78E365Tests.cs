@@ -8,7 +8,7 @@ namespace FirmwareUpdateLib.Tests
     public class W78E365Tests
     {
         [Fact]
-        public void UpdateSendsTheBinaryImageOfABinAndThenAHex()
+        public void UpdateSendsTheBinaryImageOfABinAndThenOfHexWithEitherLineEnd()
         {
             byte[] image = Images.Make(300);
             using (Line line = new Line("W78E365", "A5015A"))
@@ -17,10 +17,13 @@ namespace FirmwareUpdateLib.Tests
                 Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.bin", image)));
                 Assert.Equal(image, line.Received());
                 // A second Start in the same dialog: the busy picture was first shown by the first run's thread.
-                File.Delete(line.Dir + "/received.bin");
-                string hex = Images.Hex(image, 0) + Images.End;
-                Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
-                Assert.Equal(image, line.Received());
+                foreach (string end in new[] { "\r\n", "\n" })
+                {
+                    File.Delete(line.Dir + "/received.bin");
+                    string hex = (Images.Hex(image, 0) + Images.End).Replace("\r\n", end);
+                    Assert.Equal("Complete !", Dialog.Run(dialog, line.Write("image.hex", Encoding.ASCII.GetBytes(hex))));
+                    Assert.Equal(image, line.Received());
+                }
                 dialog.Close();
             }
         }
